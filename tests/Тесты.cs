@@ -255,6 +255,19 @@ public class Тесты : IDisposable
 	}
 
 	[Fact]
+	public void ПрямаяСтрокаНиже98()
+	{
+		рК(2).PerformClick();
+		Ползун1.Value = 150;
+		СохранитьИОткрыть();
+		Assert.Equal(150, Ползун1.Value);
+		Вс1.SelectedIndex = 1;
+		рК(0).PerformClick();
+		Вс1.SelectedIndex = 0;
+		Assert.Equal(150, Ползун1.Value);
+	}
+
+	[Fact]
 	public void ТолькоВЗарегистрированнойВерсии()
 	{
 		foreach (string пункт in new[] { "Сохранить как рисунок...", "Печать..." })

@@ -556,6 +556,8 @@ public class Класс1 : Form
 
 	void Вс1_ИзмененИндекс(object источник, EventArgs ас)
 	{
+		if (массивСтр[Вс1.SelectedIndex].напрСтр == НапрСтр1.прямаяСтр)
+			Ползун1.Maximum = 168;
 		Ползун1.Value = (int)массивСтр[Вс1.SelectedIndex].вывод;
 		Цс1.Value = (decimal)массивСтр[Вс1.SelectedIndex].межбук;
 		Эт.Text = (string)массивСтр[Вс1.SelectedIndex].текст;
@@ -802,6 +804,8 @@ public class Класс1 : Form
 
 	void обн_Интерфейс()
 	{
+		if (массивСтр[Вс1.SelectedIndex].напрСтр == НапрСтр1.прямаяСтр)
+			Ползун1.Maximum = 168;
 		Ползун1.Value = (int)массивСтр[Вс1.SelectedIndex].вывод;
 		Цс1.Value = (decimal)массивСтр[Вс1.SelectedIndex].межбук;
 		Эт.Text = (string)массивСтр[Вс1.SelectedIndex].текст;
