@@ -287,5 +287,13 @@ public class Тесты : IDisposable
 		Пункт(ф, "Выход").PerformClick();
 		Assert.True(ф.IsDisposed);
 	}
+
+	[Fact]
+	public void ФайлСправки()
+	{
+		string программа = new Uri(typeof(Класс1).Assembly.CodeBase).LocalPath;
+		string справка = File.ReadAllText(Path.Combine(Path.GetDirectoryName(программа), "Справка.mht"));
+		Assert.Contains("Content-Type: text/html", справка);
+	}
 }
 }
