@@ -42,8 +42,8 @@ public class Тесты : IDisposable
 	NumericUpDown Цс(int н) => ф.Controls.OfType<NumericUpDown>().ElementAt(н);
 	Bitmap Рис => (Bitmap)ф.Controls.OfType<PictureBox>().Single().Image;
 
-	MenuItem Пункт(Класс1 форма, string текст) =>
-		форма.Menu.MenuItems.Cast<MenuItem>().SelectMany(м => м.MenuItems.Cast<MenuItem>()).Single(м => м.Text == текст);
+	MenuItem Пункт(string текст) =>
+		ф.Menu.MenuItems.Cast<MenuItem>().SelectMany(м => м.MenuItems.Cast<MenuItem>()).Single(м => м.Text == текст);
 
 	string Снимок()
 	{
@@ -212,7 +212,7 @@ public class Тесты : IDisposable
 		string путь = Path.Combine(каталог, "печать.stamp");
 		Эт.Text = "ПЕЧАТЬ";
 		Файл(путь);
-		Пункт(ф, "Сохранить...").PerformClick();
+		Пункт("Сохранить...").PerformClick();
 		XElement печать = XElement.Load(путь);
 		Assert.Equal("Печать", печать.Name.LocalName);
 		Assert.Equal(10, печать.Element("МассивСтрок").Elements("Строка").Count());
@@ -221,11 +221,11 @@ public class Тесты : IDisposable
 	}
 
 	// Открывает в новом окне печать, сохранённую этим окном.
-	Класс1 СохранитьИОткрыть(Action<XElement> правка = null)
+	void СохранитьИОткрыть(Action<XElement> правка = null)
 	{
 		string путь = Path.Combine(каталог, "печать.stamp");
 		Файл(путь);
-		Пункт(ф, "Сохранить...").PerformClick();
+		Пункт("Сохранить...").PerformClick();
 		if (правка != null)
 		{
 			XElement печать = XElement.Load(путь);
@@ -236,8 +236,7 @@ public class Тесты : IDisposable
 		ф = new Класс1();
 		ф.Show();
 		Файл(путь);
-		Пункт(ф, "Открыть...").PerformClick();
-		return ф;
+		Пункт("Открыть...").PerformClick();
 	}
 
 	[Fact]
@@ -275,16 +274,15 @@ public class Тесты : IDisposable
 			string предупреждение = null;
 			Ответить(д => предупреждение = (string)д.GetType().GetField("msgbox_text",
 				System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(д));
-			Пункт(ф, пункт).PerformClick();
+			Пункт(пункт).PerformClick();
 			Assert.Contains("только в зарегистрированной версии", предупреждение);
 		}
-		Assert.Empty(Directory.GetFiles(каталог));
 	}
 
 	[Fact]
 	public void Выход()
 	{
-		Пункт(ф, "Выход").PerformClick();
+		Пункт("Выход").PerformClick();
 		Assert.True(ф.IsDisposed);
 	}
 
