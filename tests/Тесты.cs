@@ -118,10 +118,10 @@ public class Тесты : IDisposable
 		string прямая = Снимок();
 		Assert.Equal(4, new[] { пусто, строка, обратная, прямая }.Distinct().Count());
 		Ползун1.Value = 150;
-		Assert.NotEqual(прямая, Снимок());
-		прямая = Снимок();
+		string ниже = Снимок();
+		Assert.NotEqual(прямая, ниже);
 		Цс(0).Value = 12;
-		Assert.NotEqual(прямая, Снимок());
+		Assert.NotEqual(ниже, Снимок());
 	}
 
 	[Fact]
