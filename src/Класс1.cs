@@ -84,9 +84,9 @@ public class Класс1 : Form
 		MainMenu главноеМеню = new MainMenu();
 		MenuItem файлМ = new MenuItem("Файл");
 		главноеМеню.MenuItems.Add(файлМ);
-		MenuItem открыьМ = new MenuItem("Открыть...");
-		файлМ.MenuItems.Add(открыьМ);
-		открыьМ.Click += new System.EventHandler(загрузд_Клик);
+		MenuItem открытьМ = new MenuItem("Открыть...");
+		файлМ.MenuItems.Add(открытьМ);
+		открытьМ.Click += new System.EventHandler(загрузд_Клик);
 		MenuItem сохранитьМ = new MenuItem("Сохранить...");
 		файлМ.MenuItems.Add(сохранитьМ);
 		сохранитьМ.Click  += new System.EventHandler(сохрд_Клик);
@@ -109,9 +109,9 @@ public class Класс1 : Form
 		файлМ.MenuItems.Add(выходМ);
 		MenuItem справкаМ = new MenuItem("Справка");
 		главноеМеню.MenuItems.Add(справкаМ);
-		MenuItem файлСпркаМ = new MenuItem("Файл справки");
-		файлСпркаМ.Click += new System.EventHandler(спр_Клик);
-		справкаМ.MenuItems.Add(файлСпркаМ);
+		MenuItem файлСправкиМ = new MenuItem("Файл справки");
+		файлСправкиМ.Click += new System.EventHandler(спр_Клик);
+		справкаМ.MenuItems.Add(файлСправкиМ);
 		Menu = главноеМеню;
 
 		Эт.Location = new System.Drawing.Point(22, 42);
@@ -727,23 +727,23 @@ public class Класс1 : Form
 			XElement[] xElip = xDoc.Element("МассивЭл").Elements("Эллипс").ToArray();
 			XElement xImg = xDoc.Element("Изображение");
 			int i = 0;
-			foreach (XElement роли in xStrok)
+			foreach (XElement строка in xStrok)
 			{
-				массивСтр[i].вывод = Int32.Parse(роли.Element("Вывод").Value);
-				массивСтр[i].кисти = (Color)new ColorConverter().ConvertFromString(роли.Element("Кисти").Value);
-				массивСтр[i].межбук =  decimal.Parse(роли.Element("Межбук").Value);
-				массивСтр[i].напрСтр = (НапрСтр1)Enum.Parse(typeof(НапрСтр1), роли.Element("НапрСтр").Value);
-				массивСтр[i].текст = роли.Element("Текст").Value;
-				массивСтр[i].шрифт = (Font)new FontConverter().ConvertFromString(роли.Element("Шрифт").Value);
+				массивСтр[i].вывод = Int32.Parse(строка.Element("Вывод").Value);
+				массивСтр[i].кисти = (Color)new ColorConverter().ConvertFromString(строка.Element("Кисти").Value);
+				массивСтр[i].межбук =  decimal.Parse(строка.Element("Межбук").Value);
+				массивСтр[i].напрСтр = (НапрСтр1)Enum.Parse(typeof(НапрСтр1), строка.Element("НапрСтр").Value);
+				массивСтр[i].текст = строка.Element("Текст").Value;
+				массивСтр[i].шрифт = (Font)new FontConverter().ConvertFromString(строка.Element("Шрифт").Value);
 				i++;
 			}
 			i = 0;
-			foreach (XElement роль in xElip)
+			foreach (XElement эллипс in xElip)
 			{
-				массивЭл[i].а = Int32.Parse(роль.Element("а").Value);
-				массивЭл[i].в = Int32.Parse(роль.Element("в").Value);
-				массивЭл[i].пр = float.Parse(роль.Element("пр").Value);
-				массивЭл[i].пц = (Color)new ColorConverter().ConvertFromString(роль.Element("пц").Value);
+				массивЭл[i].а = Int32.Parse(эллипс.Element("а").Value);
+				массивЭл[i].в = Int32.Parse(эллипс.Element("в").Value);
+				массивЭл[i].пр = float.Parse(эллипс.Element("пр").Value);
+				массивЭл[i].пц = (Color)new ColorConverter().ConvertFromString(эллипс.Element("пц").Value);
 				i++;
 			}
 			if (xImg.Element("Путь").Value != null)
