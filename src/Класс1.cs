@@ -454,7 +454,6 @@ public class Класс1 : Form
 		ColorDialog цвДиалогЧернил = new ColorDialog();
 		if (цвДиалогЧернил.ShowDialog() == DialogResult.OK)
 		{
-			Brush brush = new SolidBrush(цвДиалогЧернил.Color);
 			массивЭл[Вс2.SelectedIndex].пц = цвДиалогЧернил.Color;
 			массивЭл[Вс2.SelectedIndex].пр = (float)Цс2.Value;
 			Эр1.Image = _битобр;
@@ -467,7 +466,6 @@ public class Класс1 : Form
 		ColorDialog ColDial = new ColorDialog();
 		if (ColDial.ShowDialog() == DialogResult.OK)
 		{
-			Brush brush = new SolidBrush(ColDial.Color);
 			гербЦвет = ColDial.Color;
 			ColorMap[] remapTable = new ColorMap[] { new ColorMap(), new ColorMap() };
 			remapTable[0].OldColor = Color.Black;
@@ -505,7 +503,7 @@ public class Класс1 : Form
 						g.ResetTransform();
 						g.DrawString(буква.ToString(), стр1.шрифт, 
 						new SolidBrush(стр1.кисти), пос, 
-						(float)стр1.вывод);
+						стр1.вывод);
 						пос += (float)стр1.межбук;
 						g.TranslateTransform(Эр1.Height / 2, Эр1.Width / 2);
 					}
@@ -515,14 +513,14 @@ public class Класс1 : Form
 							g.RotateTransform((float)стр1.межбук);
 							g.DrawString(буква.ToString(), стр1.шрифт, 
 							new SolidBrush(стр1.кисти), 0, 
-							-(float)стр1.вывод);
+							-стр1.вывод);
 						}
 						else
 							if (стр1.напрСтр == НапрСтр1.обрСтр)
 							{
 								g.RotateTransform(180);
 								g.DrawString(буква.ToString(), стр1.шрифт, 
-								new SolidBrush(стр1.кисти), 0, (float)стр1.вывод);
+								new SolidBrush(стр1.кисти), 0, стр1.вывод);
 								g.RotateTransform((float)стр1.межбук);
 								g.RotateTransform(-180);
 							}
@@ -558,9 +556,9 @@ public class Класс1 : Form
 	{
 		if (массивСтр[Вс1.SelectedIndex].напрСтр == НапрСтр1.прямаяСтр)
 			Ползун1.Maximum = 168;
-		Ползун1.Value = (int)массивСтр[Вс1.SelectedIndex].вывод;
-		Цс1.Value = (decimal)массивСтр[Вс1.SelectedIndex].межбук;
-		Эт.Text = (string)массивСтр[Вс1.SelectedIndex].текст;
+		Ползун1.Value = массивСтр[Вс1.SelectedIndex].вывод;
+		Цс1.Value = массивСтр[Вс1.SelectedIndex].межбук;
+		Эт.Text = массивСтр[Вс1.SelectedIndex].текст;
 		if (массивСтр[Вс1.SelectedIndex].напрСтр == НапрСтр1.прямаяСтр)
 		{
 			рК3.Checked = true;
@@ -593,14 +591,14 @@ public class Класс1 : Form
 
 	void Ползун1_ИзмененоЗначение(object источник, EventArgs ас)
 	{
-		массивСтр[Вс1.SelectedIndex].вывод = (int)Ползун1.Value;
+		массивСтр[Вс1.SelectedIndex].вывод = Ползун1.Value;
 		Эр1.Image = _битобр;
 		_ПриПрорисовке(null, null);
 	}
 
 	void Цс1_ИзмененоЗначение(object источник, EventArgs ас)
 	{
-		массивСтр[Вс1.SelectedIndex].межбук = (decimal)Цс1.Value;
+		массивСтр[Вс1.SelectedIndex].межбук = Цс1.Value;
 		Эр1.Image = _битобр;
 		_ПриПрорисовке(null, null);
 	}
@@ -616,9 +614,8 @@ public class Класс1 : Form
 	{
 		РазКарт = (int)Цс3.Value;
 		РазКарт1 = (200 - (int)Цс3.Value) / 2;
-		Rectangle карт_kop = new Rectangle(РазКарт1, РазКарт1, 
+		копКарт = new Rectangle(РазКарт1, РазКарт1, 
 		РазКарт, РазКарт);
-		копКарт = карт_kop;
 
 		Эр1.Image = _битобр;
 		_ПриПрорисовке(null, null);
@@ -677,9 +674,8 @@ public class Класс1 : Form
 	
 	void сохрд_Клик(object источник, EventArgs ас)
 	{
-		string каталог = Application.StartupPath;
 		SaveFileDialog фд1 = new SaveFileDialog();
-		фд1.InitialDirectory = каталог;
+		фд1.InitialDirectory = Application.StartupPath;
 		фд1.Filter = "Печать (*.stamp)|*.stamp";
 		фд1.AddExtension = true;
 		if (фд1.ShowDialog() == DialogResult.OK)
@@ -715,9 +711,8 @@ public class Класс1 : Form
 
 	void загрузд_Клик(object sender, System.EventArgs e)
 	{
-		string каталог = Application.StartupPath;
 		OpenFileDialog фд1 = new OpenFileDialog();
-		фд1.InitialDirectory = каталог;
+		фд1.InitialDirectory = Application.StartupPath;
 		фд1.Filter = "Печать (*.stamp)|*.stamp";
 		фд1.AddExtension = true;
 		if (фд1.ShowDialog() == DialogResult.OK)
@@ -806,9 +801,9 @@ public class Класс1 : Form
 	{
 		if (массивСтр[Вс1.SelectedIndex].напрСтр == НапрСтр1.прямаяСтр)
 			Ползун1.Maximum = 168;
-		Ползун1.Value = (int)массивСтр[Вс1.SelectedIndex].вывод;
-		Цс1.Value = (decimal)массивСтр[Вс1.SelectedIndex].межбук;
-		Эт.Text = (string)массивСтр[Вс1.SelectedIndex].текст;
+		Ползун1.Value = массивСтр[Вс1.SelectedIndex].вывод;
+		Цс1.Value = массивСтр[Вс1.SelectedIndex].межбук;
+		Эт.Text = массивСтр[Вс1.SelectedIndex].текст;
 		if (массивСтр[Вс1.SelectedIndex].напрСтр == НапрСтр1.прямаяСтр)
 		{
 			рК3.Checked = true;
@@ -831,7 +826,7 @@ public class Класс1 : Form
 		}
 
 		Ползун.Value = массивЭл[Вс2.SelectedIndex].а;
-		Цс3.Value = (decimal)копКарт.Width;
+		Цс3.Value = копКарт.Width;
 		Эр1.Image = _битобр;
 		_ПриПрорисовке(null, null);	
 	}
@@ -843,8 +838,7 @@ public class Класс1 : Form
 		{
 			if (object.ReferenceEquals(resourceMan, null))
 			{
-				ResourceManager temp = new ResourceManager("Печать6.Класс1", typeof(Класс1).Assembly);
-				resourceMan = temp;
+				resourceMan = new ResourceManager("Печать6.Класс1", typeof(Класс1).Assembly);
 			}
 			return resourceMan;
 		}
@@ -867,8 +861,7 @@ public class Класс1 : Form
 	{
 		get
 		{
-			object obj = ResourceManager.GetObject("iconRES", resourceCulture);
-			return (Icon)obj;
+			return (Icon)ResourceManager.GetObject("iconRES", resourceCulture);
 		}
 	}
 }
