@@ -13,8 +13,6 @@ using System.Drawing.Imaging;
 
 namespace Печать6
 {
-[System.Diagnostics.DebuggerNonUserCode]
-[System.CodeDom.Compiler.GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
 public class Класс1 : Form
 {
 	Image герб;
